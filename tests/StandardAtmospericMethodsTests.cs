@@ -1,5 +1,4 @@
 using System;
-using AtmosCalculator;
 using Xunit;
 
 namespace AtmosCalculator.Tests
