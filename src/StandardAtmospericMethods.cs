@@ -395,18 +395,17 @@ namespace AtmosCalculator
         {
             double r;
 
-            double hgc;
+            double pre;
             double hgp;
 
             r = 6356.766e3;
 
             //  [m] earth radius
             hgp = hgm * r / (r + hgm);
-            // hgc holds a pressure here, not an altitude. It is computed under the given
-            // temperature offset and then read back with a zero temperature offset as a pressure
-            // altitude.
-            Hgp2Pre(hgp, out hgc, dsa, dpr);
-            Pre2Hgp(hgc, out hpr, 0.0, dpr);
+            // The pressure is computed under the given temperature offset and then read back
+            // with a zero temperature offset as a pressure altitude.
+            Hgp2Pre(hgp, out pre, dsa, dpr);
+            Pre2Hgp(pre, out hpr, 0.0, dpr);
         }
 
         /// <summary>
