@@ -432,12 +432,12 @@ namespace AtmosCalculator
             //   [Pa]     standard static pressure at sea level
             double csa8 = 9.80665;
             double csa9 = csa8 / gasr;
-            double constant_grade = p0 + dpr;
+            double pbase = p0 + dpr;
             double tem = csa1 + dsa;
             // The troposphere term is clamped at 11000 m so that higher altitudes take the
             // tropopause pressure as their base. Note that tem here includes dsa, which shifts the
             // lapse profile.
-            pre = constant_grade * Math.Pow(tem / (tem + csa5 * Math.Min(hgp, 11000.0)), csa9 / csa5);
+            pre = pbase * Math.Pow(tem / (tem + csa5 * Math.Min(hgp, 11000.0)), csa9 / csa5);
             if (hgp > 11000.0)
             {
                 tem = csa3 + dsa;
@@ -475,24 +475,24 @@ namespace AtmosCalculator
             //   [Pa]     standard static pressure at sea level
             double csa8 = 9.80665;
             double csa9 = csa8 / gasr;
-            double constant_grade = p0 + dpr;
+            double pbase = p0 + dpr;
             double tem = csa1 + dsa;
             // This inverts the troposphere pressure formula first. If the result lies above a
             // boundary, it is recomputed from that layer's base pressure, so the three branches
             // must stay in ascending order.
-            hgp = tem / csa5 * (Math.Pow(pre / constant_grade, -csa5 / csa9) - 1.0);
+            hgp = tem / csa5 * (Math.Pow(pre / pbase, -csa5 / csa9) - 1.0);
             if (hgp > 11000.0)
             {
-                constant_grade = constant_grade * Math.Pow(tem / (tem + csa5 * 11000.0), csa9 / csa5);
+                pbase = pbase * Math.Pow(tem / (tem + csa5 * 11000.0), csa9 / csa5);
                 tem = csa3 + dsa;
-                hgp = -tem / csa9 * Math.Log(pre / constant_grade) + 11000.0;
+                hgp = -tem / csa9 * Math.Log(pre / pbase) + 11000.0;
             }
             if (hgp > 20000.0)
             {
                 // The 20 km base pressure is rebuilt with the same 9000 m isothermal drop that
                 // Hgp2Pre uses, so that the two methods remain inverses of each other.
-                constant_grade = constant_grade * Math.Exp(-csa9 / tem * 9000.0);
-                hgp = tem / csa6 * (Math.Pow(pre / constant_grade, -csa6 / csa9) - 1.0) + 20000.0;
+                pbase = pbase * Math.Exp(-csa9 / tem * 9000.0);
+                hgp = tem / csa6 * (Math.Pow(pre / pbase, -csa6 / csa9) - 1.0) + 20000.0;
             }
         }
         /// <summary>
