@@ -278,7 +278,7 @@ namespace AtmosCalculator
             int tst = 0;
             int iter = 0;
 
-            k = 1.0 * am * am;
+            k = am * am;
             if (am < 1.0)
             {
                 dm0 = pre * (Math.Pow(1.0 + 0.2 * k, 3.5) - 1.0);
@@ -335,13 +335,11 @@ namespace AtmosCalculator
         public static void Hpr2Hgp(double hpr, out double hgp, double dsa, double dpr)
         {
             double pre;
-            double hgc;
 
             // Pressure altitude is defined without any temperature offset, so the temperature
             // offset is applied only on the way back to geopotential altitude.
             Hgp2Pre(hpr, out pre, 0.0, dpr);
-            Pre2Hgp(pre, out hgc, dsa, dpr);
-            hgp = hgc;
+            Pre2Hgp(pre, out hgp, dsa, dpr);
         }
 
         /// <summary>
@@ -354,11 +352,9 @@ namespace AtmosCalculator
         public static void Hgp2Hpr(double hgp, out double hpr, double dsa, double dpr)
         {
             double pre;
-            double hgc;
 
             Hgp2Pre(hgp, out pre, dsa, dpr);
-            Pre2Hgp(pre, out hgc, 0.0, dpr);
-            hpr = hgc;
+            Pre2Hgp(pre, out hpr, 0.0, dpr);
         }
 
         /// <summary>
