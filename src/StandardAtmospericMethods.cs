@@ -71,7 +71,7 @@ namespace AtmosCalculator
             double gasr = 287.0530720470647;
 
             //  [J/kgK]    gas defined, gas associated with standard atmosphere
-            double csa2 = 288.15;
+            double csa1 = 288.15;
 
             //  [K] T
             double csa3 = 216.65;
@@ -102,7 +102,7 @@ namespace AtmosCalculator
             Pre2Hgp(pre, out hgp, dTempISA, dPresISA);
             if (hgp <= 11000.0)
             {
-                tem = csa2 + csa5 * hgp + dTempISA;
+                tem = csa1 + csa5 * hgp + dTempISA;
             }
             else
             {
